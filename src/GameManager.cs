@@ -128,10 +128,11 @@ public class GameManager : MonoBehaviour
 
     public void NextLevelInResultMenu()
     {
-        // Assumes level build indexes are consecutive; at the last level falls back to the levels
-        // menu.
+        // Assumes level build indexes are consecutive; CurrentLevel follows the level loaded, so at
+        // the last level this falls back to the levels menu.
         if (PlayerData.instance.CurrentLevel < PlayerData.instance.CountLevels)
         {
+            PlayerData.instance.CurrentLevel++;
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
         }
         else
