@@ -70,11 +70,6 @@ namespace UnityEngine
         {
             return (x, y).GetHashCode();
         }
-
-        public override string ToString()
-        {
-            return $"({x:0.##}, {y:0.##})";
-        }
     }
 
     public struct Vector3
@@ -95,11 +90,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 vector, float factor)
         {
             return new Vector3(vector.x * factor, vector.y * factor, vector.z * factor);
-        }
-
-        public override string ToString()
-        {
-            return $"({x:0.##}, {y:0.##}, {z:0.##})";
         }
     }
 
