@@ -87,12 +87,17 @@ namespace UnityEngine
         /// </summary>
         public static void Set(object target, string field, object value)
         {
-            Fields(target.GetType()).First(info => info.Name == field).SetValue(target, value);
+            Field(target, field).SetValue(target, value);
         }
 
         public static T Get<T>(object target, string field)
         {
-            return (T)Fields(target.GetType()).First(info => info.Name == field).GetValue(target);
+            return (T)Field(target, field).GetValue(target);
+        }
+
+        private static FieldInfo Field(object target, string name)
+        {
+            return Fields(target.GetType()).First(info => info.Name == name);
         }
 
         /// <summary>
@@ -168,6 +173,15 @@ namespace UnityEngine
         private static IEnumerable<GameObject> Tree(GameObject root)
         {
             return new[] { root }.Concat(root.transform.children.SelectMany(child => Tree(child.gameObject)));
+        }
+
+        /// <summary>
+        /// The components of type T on the scene's active objects.
+        /// </summary>
+        internal static IEnumerable<T> ActiveComponents<T>()
+        {
+            return objects.Where(gameObject => gameObject.activeInHierarchy)
+                .SelectMany(gameObject => gameObject.components).OfType<T>();
         }
 
         private static IEnumerable<MonoBehaviour> Behaviours()

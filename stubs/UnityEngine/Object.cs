@@ -89,8 +89,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Host.objects.Where(gameObject => gameObject.activeInHierarchy)
-                .SelectMany(gameObject => gameObject.components).OfType<T>().FirstOrDefault();
+            return Host.ActiveComponents<T>().FirstOrDefault();
         }
 
         public static T FindAnyObjectByType<T>() where T : Object

@@ -77,9 +77,7 @@ namespace UnityEngine
         {
             return new RaycastHit2D
             {
-                collider = Host.objects.Where(gameObject => gameObject.activeInHierarchy)
-                    .SelectMany(gameObject => gameObject.components).OfType<CircleCollider2D>()
-                    .FirstOrDefault(circle => Vector2.Distance(origin, circle.transform.position) <= circle.radius)
+                collider = Host.ActiveComponents<CircleCollider2D>().FirstOrDefault(circle => Vector2.Distance(origin, circle.transform.position) <= circle.radius)
             };
         }
     }
