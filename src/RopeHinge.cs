@@ -60,7 +60,6 @@ public class RopeHinge : MonoBehaviour
         // The chain starts at the lollipop body, so the first link hangs from the candy and the
         // last one is tied to this object.
         Rigidbody2D previousRB = lolipop.GetComponent<Rigidbody2D>();
-        float angle = angleBind;
         GameObject linkPrefab = linkPrefab_1;
         int counter = 0;
         for (int i = 0; i < numberLinks; i++)
@@ -68,7 +67,7 @@ public class RopeHinge : MonoBehaviour
             // Each link spawns at the previous body's position, rotated by angleBind minus 180
             // degrees.
             GameObject link = Instantiate(linkPrefab, previousRB.position,
-                                                            Quaternion.AngleAxis(angle - 180, Vector3.forward),
+                                                            Quaternion.AngleAxis(angleBind - 180, Vector3.forward),
                                                                                     transform);
 
             Link linkScript = link.GetComponent<Link>();
@@ -84,10 +83,10 @@ public class RopeHinge : MonoBehaviour
             if (i == 0)
             {
                 hinge.connectedAnchor = Vector2.zero;
-                JointAngleLimits2D limits1 = hinge.limits;
-                limits1.min = 0;
-                limits1.max = 0;
-                hinge.limits = limits1;
+                JointAngleLimits2D limits = hinge.limits;
+                limits.min = 0;
+                limits.max = 0;
+                hinge.limits = limits;
             }
             else
             {
@@ -97,10 +96,10 @@ public class RopeHinge : MonoBehaviour
                 // prefab has.
                 if (i < 4)
                 {
-                    JointAngleLimits2D limits2 = hinge.limits;
-                    limits2.min = -15;
-                    limits2.max = 15;
-                    hinge.limits = limits2;
+                    JointAngleLimits2D limits = hinge.limits;
+                    limits.min = -15;
+                    limits.max = 15;
+                    hinge.limits = limits;
                 }
             }
 
