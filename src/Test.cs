@@ -37,8 +37,6 @@ public class Test : MonoBehaviour
         }
 
         // The diagonal is not normalised, so diagonal speed is about 1.41 times _speed.
-        Vector2 vector = new Vector2(x, y);
-
-        _myRigidbody2D.velocity = vector * _speed;
+        _myRigidbody2D.velocity = new Vector2(x, y) * _speed;
     }
 }
